@@ -1,0 +1,41 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Mail;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
+
+namespace RenteTo.SDK.NetFx.Net
+{
+    public static class Mail
+    {
+        /// <summary>
+        /// Sends one message with the same body as both the plain-text and the HTML alternative. It
+        /// uses port 587 of the hosted relay with the given credentials.
+        /// </summary>
+        public static void SendViaSendgrid(string[] to, string from, string subject, string body, string userName, string password)
+        {
+            try
+            {
+                var message = new MailMessage();
+                foreach (var d in to) message.To.Add(new MailAddress(d));
+                message.From = new MailAddress(from);
+                message.Subject = subject;
+                var plainTextView = body;
+                var htmlView = body;
+                message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(plainTextView, null, "text/plain"));
+                message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(htmlView, null, "text/html"));
+                var client = new SmtpClient("smtp.sendgrid.net", Convert.ToInt32(587));
+                var credentials = new NetworkCredential(userName, password);
+                client.Credentials = credentials;
+                client.Send(message);
+            }
+            catch (Exception ex)
+            {
+                // Any failure, including a bad address, is only written to the console, and
+                // callers never see an exception.
+                Console.WriteLine(ex.Message);
+            }
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+
+namespace RenteTo.SDK.Windows.Platform.Services
+{
+    public class HttpServiceBase
+    {
+        /// <summary>
+        /// Args alternate name, value. Null or fewer than two args gives an empty string.
+        /// </summary>
+        protected string GetQuerystring(params string[] args)
+        {
+            string querystring = string.Empty;
+            try
+            {
+                if (args != null &&
+                    args.Length > 1)
+                {
+                    querystring = "?";
+                    for (int i = 0; i < args.Length; i++)
+                    {
+                        if (i > 0) { querystring += "&"; }
+                        // ++i consumes the value, so each pass handles one pair: ("a","1","b","2")
+                        // gives ?a=1&b=2. An odd trailing name throws here, and the catch returns
+                        // the pairs built so far.
+                        querystring += args[i] + "=" + args[++i];
+                    }
+                }
+            }
+            catch { }
+            return querystring;
+        }
+
+        protected string GetJsonContent(params string[] args)
+        {
+            string httpContent = string.Empty;
+            try
+            {
+                if (args != null &&
+                    args.Length > 1)
+                {
+                    httpContent = "{";
+                    for (int i = 0; i < args.Length; i++)
+                    {
+                        httpContent += "\"" + args[i] + "\":\"" + args[++i] + "\",";
+                    }
+                    httpContent += "}";
+                    // Drops the comma after the last pair: {"a":"1",} becomes {"a":"1"}.
+                    httpContent = httpContent.Replace(",}", "}");
+                }
+            }
+            catch { }
+            return httpContent;
+        }
+    }
+}

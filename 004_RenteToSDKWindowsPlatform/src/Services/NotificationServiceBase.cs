@@ -1,0 +1,9 @@
+namespace RenteTo.SDK.Windows.Platform.Services
+{
+    /// <summary>
+    /// Base type for notification services; it declares no members of its own.
+    /// </summary>
+    public class NotificationServiceBase
+    {
+    }
+}
