@@ -14,7 +14,7 @@ namespace RenteTo.SDK.Cloud
         /// </summary>
         public static string GetHtml(string key)
         {
-            return HttpUtility.HtmlDecode(Get(key));
+            return WebUtility.HtmlDecode(Get(key));
         }
         /// <summary>
         /// Get a value from the config or from Azure if it is not null

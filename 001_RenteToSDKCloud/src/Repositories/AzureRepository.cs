@@ -35,7 +35,7 @@ namespace RenteTo.SDK.Cloud.Repositories
 
         public virtual IQueryable<AzureEntityBase> SearchFor(Expression<Func<AzureEntityBase, bool>> predicate)
         {
-            throw new NotImplementedException();
+            return tableRepository.GetAll().OfType<AzureEntityBase>().Where(predicate);
         }
 
         public virtual IQueryable<T> GetAll()

@@ -62,7 +62,7 @@ namespace RenteTo.SDK.Cloud.Repositories
 
         public IQueryable<T> SearchFor(Expression<Func<T, bool>> predicate)
         {
-            throw new NotImplementedException("Implement AzureTableRepository.SearchFor");
+            return GetAll().Where(predicate);
         }
 
         /// <summary>

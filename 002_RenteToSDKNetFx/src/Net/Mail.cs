@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Net.Mail;
@@ -11,7 +12,8 @@ namespace RenteTo.SDK.NetFx.Net
     {
         /// <summary>
         /// Sends one message with the same body as both the plain-text and the HTML alternative. It
-        /// uses port 587 of the hosted relay with the given credentials.
+        /// uses the relay that the app settings SendgridHost and SendgridPort name (by default port
+        /// 587 of the hosted relay) with the given credentials.
         /// </summary>
         public static void SendViaSendgrid(string[] to, string from, string subject, string body, string userName, string password)
         {
@@ -25,7 +27,7 @@ namespace RenteTo.SDK.NetFx.Net
                 var htmlView = body;
                 message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(plainTextView, null, "text/plain"));
                 message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(htmlView, null, "text/html"));
-                var client = new SmtpClient("smtp.sendgrid.net", Convert.ToInt32(587));
+                var client = new SmtpClient(ConfigurationManager.AppSettings["SendgridHost"] ?? "smtp.sendgrid.net", Convert.ToInt32(ConfigurationManager.AppSettings["SendgridPort"] ?? "587"));
                 var credentials = new NetworkCredential(userName, password);
                 client.Credentials = credentials;
                 client.Send(message);

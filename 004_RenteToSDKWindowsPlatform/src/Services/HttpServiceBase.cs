@@ -1,9 +1,28 @@
 using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace RenteTo.SDK.Windows.Platform.Services
 {
     public class HttpServiceBase
     {
+        /// <summary>
+        /// Sends the request and reads its JSON answer into T; the platform MUST override this.
+        /// </summary>
+        public virtual Task<HttpResponse<T>> DownloadApiStringAsync<T>(string uri, string method,
+            Dictionary<string, string> headers, string httpContent, params string[] args)
+        {
+            throw new NotImplementedException("Override DownloadApiStringAsync on the HttpService");
+        }
+
+        /// <summary>
+        /// Sends the request and returns its answer as text; the platform MUST override this.
+        /// </summary>
+        public virtual Task<string> DownloadStringAsync(string uri, string method, params string[] args)
+        {
+            throw new NotImplementedException("Override DownloadStringAsync on the HttpService");
+        }
+
         /// <summary>
         /// Args alternate name, value. Null or fewer than two args gives an empty string.
         /// </summary>

@@ -7,6 +7,7 @@ namespace RenteTo.SDK.Windows.Platform.Services
     public partial class LocationServiceBase
     {
         private string bingMapsKey = "YOUR_BING_MAPS_KEY";
+        private string bingMapsUrl = "http://dev.virtualearth.net/REST/v1/Locations/";
 
         public LocationServiceBase(string bingMapsKey)
         {
@@ -17,6 +18,15 @@ namespace RenteTo.SDK.Windows.Platform.Services
         {
             get { return bingMapsKey; }
             set { bingMapsKey = value; }
+        }
+
+        /// <summary>
+        /// The Bing Maps Locations address that position look-ups are sent to.
+        /// </summary>
+        public string BingMapsUrl
+        {
+            get { return bingMapsUrl; }
+            set { bingMapsUrl = value; }
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace RenteTo.SDK.Windows.Platform.Services
 {
@@ -20,6 +21,15 @@ namespace RenteTo.SDK.Windows.Platform.Services
         public Dictionary<string, ScheduledAction> ScheduledActions
         {
             get; set;
+        }
+
+        /// <summary>
+        /// Runs the action every interval, at once too when runNow is set (after beginTime), and
+        /// returns its id; the platform MUST override this.
+        /// </summary>
+        public virtual Task<string> ScheduleAction(TimeSpan interval, bool runNow, TimeSpan beginTime, Action action)
+        {
+            throw new NotImplementedException("Override ScheduleAction on the ScheduleService");
         }
 
         /// <summary>

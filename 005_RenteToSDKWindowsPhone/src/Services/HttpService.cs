@@ -39,7 +39,10 @@ namespace RenteTo.SDK.WindowsPhone.Services
             }
 
             // A new client per call, so headers never carry over between requests.
-            HttpResponse<T> response = await HttpRequestAsync<T>(GetHttpClient(), method, uri, content);
+            var client = GetHttpClient();
+            if (headers != null)
+                foreach (var header in headers) client.DefaultRequestHeaders.Add(header.Key, header.Value);
+            HttpResponse<T> response = await HttpRequestAsync<T>(client, method, uri + GetQuerystring(args), content);
 
             if ((response != null) && (response.StatusCode == HttpStatusCode.OK))
                 return response;
@@ -51,7 +54,7 @@ namespace RenteTo.SDK.WindowsPhone.Services
         {
             // Any failure or non-200 status yields an empty string, so callers cannot tell an
             // empty body from a failed request.
-            HttpResponse<string> response = await HttpRequestRawAsync(GetHttpClient(), method, uri, null);
+            HttpResponse<string> response = await HttpRequestRawAsync(GetHttpClient(), method, uri + GetQuerystring(args), null);
 
             if ((response != null) && (response.StatusCode == HttpStatusCode.OK))
                 return response.Content;

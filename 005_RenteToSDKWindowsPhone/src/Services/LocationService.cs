@@ -25,7 +25,7 @@ namespace RenteTo.SDK.WindowsPhone.Services
                 HttpClient client = new HttpClient();
 
                 // Location API Url
-                string uri = "http://dev.virtualearth.net/REST/v1/Locations/"
+                string uri = BingMapsUrl
                            + pos.Coordinate.Latitude.ToString().Replace(",", ".") + ","
                            + pos.Coordinate.Longitude.ToString().Replace(",", ".")
                            + "?o=json&key=" + BingMapsKey;
