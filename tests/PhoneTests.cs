@@ -135,7 +135,7 @@ namespace RenteTo.SDK.Tests
             Assert.Equal(1, runsAtOnce);
             Assert.Equal(3, runs);
             schedule.RemoveScheduledAction("unknown");
-            Assert.True(schedule.ScheduledActions.ContainsKey(id));
+            ((DispatcherTimer)schedule.ScheduledActions[id].Timer).Stop();
             schedule.RemoveScheduledAction(id);
             Assert.Empty(schedule.ScheduledActions);
         }
