@@ -78,8 +78,6 @@ namespace Microsoft.Phone.Controls
         public event EventHandler<NavigatingEventArgs> Navigating;
         public event EventHandler<NavigationFailedEventArgs> NavigationFailed;
 
-        public Uri Source { get; private set; }
-
         public void Navigate(Uri uri)
         {
             Task.Run(() => Browse(uri));
@@ -97,7 +95,6 @@ namespace Microsoft.Phone.Controls
                         Navigating?.Invoke(this, navigating);
                         if (navigating.Cancel) return;
 
-                        Source = uri;
                         var response = await client.GetAsync(uri);
                         var code = (int)response.StatusCode;
                         if (code >= 400) throw new WebException("HTTP " + code + " at " + uri);
