@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using Microsoft.WindowsAzure.ServiceRuntime;
+using Microsoft.WindowsAzure.Storage;
 using Microsoft.WindowsAzure.Storage.Table;
 using Microsoft.WindowsAzure.Storage.Table.DataServices;
 using RenteTo.SDK.Cloud;
@@ -138,6 +139,7 @@ namespace RenteTo.SDK.Tests
             var tableRepository = new AzureTableRepository<Person>(AzureStorage.TableClient, tableName);
             repository.Insert(NewPerson("P", "1", "Ann"));
             tableRepository.Insert(NewPerson("P", "2", "Bob"));
+            Assert.Throws<StorageException>(() => repository.Insert(NewPerson("P", "2", "Bob")));
 
             Assert.Equal("Ann", tableRepository.GetById(new KeyValuePair<string, string>("P", "1")).Name);
             Assert.Equal("Bob", repository.GetById("P|2").Name);

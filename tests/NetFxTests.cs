@@ -35,6 +35,16 @@ namespace RenteTo.SDK.Tests
 
             Assert.Equal(new[] { "B", "C", "A" }, timeline.Values);
             Assert.Equal("B", timeline[key]);
+
+            // Old frames every 2 hours, new ones every hour: the next old frame, 2 hours on, is found.
+            var everyTwoHours = SyncManager.CreateTimeline(null, null, Values, TimeSpan.FromHours(2), TimeSpan.FromMinutes(5), @"hh\:mm");
+            var hourly = SyncManager.CreateTimeline(everyTwoHours, null, Values, TimeSpan.FromHours(1), TimeSpan.FromMinutes(65), @"hh\:mm");
+            Assert.Equal("B", hourly.Values.First());
+            Assert.Equal("B", hourly[DateTime.UtcNow.AddMinutes(125).TimeOfDay.ToString(@"hh\:mm")]);
+
+            // A value that is not among the values starts the rotation at the head.
+            old[key] = "Z";
+            Assert.Equal(new[] { "A", "B", "C" }, SyncManager.CreateTimeline(old, null, Values, TimeSpan.FromHours(8), TimeSpan.FromMinutes(5), @"hh\:mm").Values);
         }
 
         [Fact]
@@ -52,7 +62,7 @@ namespace RenteTo.SDK.Tests
             using (var smtp = new SmtpSink())
             {
                 Mail.SendViaSendgrid(new[] { "ann@mail.example", "bob@mail.example" }, "me@mail.example", "Hello", "<b>Hi</b>", "user", "password");
-                Mail.SendViaSendgrid(new[] { "not an address" }, "me@mail.example", "Bad", "body", "user", "password");
+                Assert.Throws<FormatException>(() => Mail.SendViaSendgrid(new[] { "not an address" }, "me@mail.example", "Bad", "body", "user", "password"));
 
                 var mail = smtp.Messages.Single();
                 Assert.Equal("Hello", mail.Subject);

@@ -24,6 +24,11 @@ namespace RenteTo.SDK.Tests
         public string Method, Query, Token, Body;
     }
 
+    public class JsonHttpService : HttpService
+    {
+        public string Json(params string[] args) { return GetJsonContent(args); }
+    }
+
     public class PhoneTests
     {
         private static PhoneApplicationFrame StartApp(params string[] pages)
@@ -75,19 +80,19 @@ namespace RenteTo.SDK.Tests
                         context.Response.Close();
                     }
                 });
-                var http = new HttpService();
+                var http = new JsonHttpService();
                 var headers = new Dictionary<string, string> { { "X-Token", "secret" } };
 
-                var get = await http.DownloadApiStringAsync<Echo>("http://127.0.0.1:18091/items", "GET", headers, null, "a", "1", "b", "2");
-                var post = await http.DownloadApiStringAsync<Echo>("http://127.0.0.1:18091/items", "POST", headers, "{\"name\":\"Ann\"}");
+                var get = await http.DownloadApiStringAsync<Echo>("http://127.0.0.1:18091/items", "GET", headers, null, "a", "1", "b", "x y&z=ü");
+                var post = await http.DownloadApiStringAsync<Echo>("http://127.0.0.1:18091/items", "POST", headers, http.Json("name", "Ann \"A\" \\ B", "age", "7"));
                 var put = await http.DownloadStringAsync("http://127.0.0.1:18091/items", "PUT", "id", "7");
                 var delete = await http.DownloadStringAsync("http://127.0.0.1:18091/items", "DELETE");
                 var missingApi = await http.DownloadApiStringAsync<Echo>("http://127.0.0.1:18091/missing", "GET", null, null);
                 var missing = await http.DownloadStringAsync("http://127.0.0.1:18091/missing", "GET");
                 await serving;
 
-                Assert.Equal(new[] { "GET", "?a=1&b=2", "secret" }, new[] { get.Content.Method, get.Content.Query, get.Content.Token });
-                Assert.Equal(new[] { "POST", "{\"name\":\"Ann\"}", "secret" }, new[] { post.Content.Method, post.Content.Body, post.Content.Token });
+                Assert.Equal(new[] { "GET", "?a=1&b=x+y%26z%3D%C3%BC", "secret" }, new[] { get.Content.Method, get.Content.Query, get.Content.Token });
+                Assert.Equal(new[] { "POST", "{\"name\":\"Ann \\\"A\\\" \\\\ B\",\"age\":\"7\"}", "secret" }, new[] { post.Content.Method, post.Content.Body, post.Content.Token });
                 Assert.Contains("\"Method\":\"PUT\",\"Query\":\"?id=7\"", put);
                 Assert.Contains("\"Method\":\"DELETE\"", delete);
                 Assert.Null(missingApi);
@@ -138,6 +143,21 @@ namespace RenteTo.SDK.Tests
             ((DispatcherTimer)schedule.ScheduledActions[id].Timer).Stop();
             schedule.RemoveScheduledAction(id);
             Assert.Empty(schedule.ScheduledActions);
+
+            // Without runNow the first tick still waits out beginTime.
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            var firstTick = TimeSpan.Zero;
+            thread = new Thread(() =>
+            {
+                var frame = new DispatcherFrame();
+                var scheduling = schedule.ScheduleAction(TimeSpan.FromMilliseconds(50), false, TimeSpan.FromMilliseconds(400), () => { firstTick = watch.Elapsed; frame.Continue = false; });
+                Dispatcher.PushFrame(frame);
+                ((DispatcherTimer)schedule.ScheduledActions[scheduling.Result].Timer).Stop();
+            });
+            thread.Start();
+
+            Assert.True(thread.Join(10000));
+            Assert.InRange(firstTick, TimeSpan.FromMilliseconds(400), TimeSpan.FromSeconds(5));
         }
 
         [Fact]

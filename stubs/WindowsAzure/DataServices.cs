@@ -20,6 +20,17 @@ namespace Microsoft.WindowsAzure.Storage.Table.DataServices
         }
     }
 
+    public static class TableServiceExtensions
+    {
+        /// <summary>
+        /// This context's queries already read every page through CloudTable.ExecuteQuery.
+        /// </summary>
+        public static IQueryable<T> AsTableServiceQuery<T>(this IQueryable<T> query, TableServiceContext context)
+        {
+            return query;
+        }
+    }
+
     public class TableServiceContext
     {
         private readonly CloudTableClient client;

@@ -29,8 +29,7 @@ namespace RenteTo.SDK.Cloud.Repositories
         }
 
         /// <summary>
-        /// Every exception is caught, including the one thrown below. Insert returns normally
-        /// whether or not the row was stored.
+        /// A failed insert surfaces here as an exception, as a failed delete does.
         /// </summary>
         public void Insert(T entity)
         {
@@ -41,6 +40,7 @@ namespace RenteTo.SDK.Cloud.Repositories
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

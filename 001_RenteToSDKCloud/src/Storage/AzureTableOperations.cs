@@ -145,8 +145,9 @@ namespace RenteTo.SDK.Cloud.Storage
                 var query = a
                             .Where(c => c.PartitionKey == partitionKey);            
 
+                // Read as a table service query, which follows continuation tokens to the last page.
                 if (query != null)
-                    items = query.ToList();
+                    items = query.AsTableServiceQuery(context).ToList();
             }
             catch (Exception ex)
             {

@@ -19,7 +19,7 @@ namespace RenteTo.SDK.NetFx.Net
         {
             try
             {
-                var message = new MailMessage();
+                using var message = new MailMessage();
                 foreach (var d in to) message.To.Add(new MailAddress(d));
                 message.From = new MailAddress(from);
                 message.Subject = subject;
@@ -27,16 +27,16 @@ namespace RenteTo.SDK.NetFx.Net
                 var htmlView = body;
                 message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(plainTextView, null, "text/plain"));
                 message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(htmlView, null, "text/html"));
-                var client = new SmtpClient(ConfigurationManager.AppSettings["SendgridHost"] ?? "smtp.sendgrid.net", Convert.ToInt32(ConfigurationManager.AppSettings["SendgridPort"] ?? "587"));
+                using var client = new SmtpClient(ConfigurationManager.AppSettings["SendgridHost"] ?? "smtp.sendgrid.net", Convert.ToInt32(ConfigurationManager.AppSettings["SendgridPort"] ?? "587"));
                 var credentials = new NetworkCredential(userName, password);
                 client.Credentials = credentials;
                 client.Send(message);
             }
             catch (Exception ex)
             {
-                // Any failure, including a bad address, is only written to the console, and
-                // callers never see an exception.
+                // Any failure, including a bad address, is written to the console and rethrown.
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
     }

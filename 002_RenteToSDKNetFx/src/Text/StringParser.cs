@@ -14,7 +14,7 @@ namespace RenteTo.SDK.NetFx.Text
         public static string GetEmailUser(string email)
         {
             var atPos = email.IndexOf('@');
-            if (atPos == -1 || atPos >= email.Length - 1) return email;
+            if (atPos == -1) return email;
             return email.Substring(0, atPos);
         }
     }

@@ -1,5 +1,7 @@
+using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Net;
 using System.Threading.Tasks;
 
 namespace RenteTo.SDK.Windows.Platform.Services
@@ -39,9 +41,9 @@ namespace RenteTo.SDK.Windows.Platform.Services
                     {
                         if (i > 0) { querystring += "&"; }
                         // ++i consumes the value, so each pass handles one pair: ("a","1","b","2")
-                        // gives ?a=1&b=2. An odd trailing name throws here, and the catch returns
-                        // the pairs built so far.
-                        querystring += args[i] + "=" + args[++i];
+                        // gives ?a=1&b=2, each name and value URL-encoded. An odd trailing name
+                        // throws here, and the catch returns the pairs built so far.
+                        querystring += WebUtility.UrlEncode(args[i]) + "=" + WebUtility.UrlEncode(args[++i]);
                     }
                 }
             }
@@ -60,7 +62,7 @@ namespace RenteTo.SDK.Windows.Platform.Services
                     httpContent = "{";
                     for (int i = 0; i < args.Length; i++)
                     {
-                        httpContent += "\"" + args[i] + "\":\"" + args[++i] + "\",";
+                        httpContent += JsonConvert.ToString(args[i]) + ":" + JsonConvert.ToString(args[++i]) + ",";
                     }
                     httpContent += "}";
                     // Drops the comma after the last pair: {"a":"1",} becomes {"a":"1"}.

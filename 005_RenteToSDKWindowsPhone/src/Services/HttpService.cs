@@ -39,7 +39,7 @@ namespace RenteTo.SDK.WindowsPhone.Services
             }
 
             // A new client per call, so headers never carry over between requests.
-            var client = GetHttpClient();
+            using var client = GetHttpClient();
             if (headers != null)
                 foreach (var header in headers) client.DefaultRequestHeaders.Add(header.Key, header.Value);
             HttpResponse<T> response = await HttpRequestAsync<T>(client, method, uri + GetQuerystring(args), content);
@@ -54,7 +54,8 @@ namespace RenteTo.SDK.WindowsPhone.Services
         {
             // Any failure or non-200 status yields an empty string, so callers cannot tell an
             // empty body from a failed request.
-            HttpResponse<string> response = await HttpRequestRawAsync(GetHttpClient(), method, uri + GetQuerystring(args), null);
+            using var client = GetHttpClient();
+            HttpResponse<string> response = await HttpRequestRawAsync(client, method, uri + GetQuerystring(args), null);
 
             if ((response != null) && (response.StatusCode == HttpStatusCode.OK))
                 return response.Content;

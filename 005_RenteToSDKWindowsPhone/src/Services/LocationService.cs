@@ -22,7 +22,7 @@ namespace RenteTo.SDK.WindowsPhone.Services
             {
                 // The coordinates are made culture-neutral because locales with a comma decimal
                 // separator would corrupt the latitude,longitude path.
-                HttpClient client = new HttpClient();
+                using HttpClient client = new HttpClient();
 
                 // Location API Url
                 string uri = BingMapsUrl

@@ -17,14 +17,14 @@ namespace RenteTo.SDK.WindowsPhone.Services
 			timer.Interval = interval;
 			timer.Tick += (sender, e) => action();
 
-			// The immediate run waits out beginTime first, so the first tick still comes one
-			// interval after that run.
+			// Both the immediate run and the timer wait out beginTime first, so the first tick
+			// still comes one interval after that run.
+			if (beginTime > TimeSpan.Zero)
+			{
+				await Task.Delay(beginTime);
+			}
 			if (runNow)
 			{
-				if (beginTime > TimeSpan.Zero)
-				{
-					await Task.Delay(beginTime);
-				}
 				action();
 			}
 

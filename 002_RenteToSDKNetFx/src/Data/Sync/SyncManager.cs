@@ -37,6 +37,8 @@ namespace RenteTo.SDK.NetFx.Data.Sync
                     if (firstValue == null) firstValue = (T) timeline[ts];
                     return CreateTimeline(values, firstValue, DateTime.UtcNow.Date.Add(TimeSpan.Parse(ts)), timeIncrement, timeToFirstChange);
                 }
+                // Looks one increment later on each pass, so the passes cover one day.
+                date = date.Add(timeIncrement);
             }
 
             return CreateTimeline(values, null, null, timeIncrement, timeToFirstChange);
@@ -52,7 +54,8 @@ namespace RenteTo.SDK.NetFx.Data.Sync
             var dllv = new CircularLinkedList<T>(values);
             var node = dllv.Head;
 
-            if (firstValue != null)
+            // A first value that is not among values starts the rotation at the head.
+            if (firstValue != null && values.Contains(firstValue))
             {
                 // Matched with Equals, and walking Next wraps past the tail back to the head.
                 while (!node.Value.Equals(firstValue))

@@ -49,11 +49,10 @@ namespace RenteTo.SDK.WindowsPhone.Security.Authentication.Web
             var result = control.Result;
 
             control.Visibility = Visibility.Collapsed;
+            originalContentContainer.Children.Remove(control);
 
-            // Without wrapping, the control stays in the page's grid, only collapsed.
             if (wrapped)
             {
-                originalContentContainer.Children.Remove(control);
                 // Detached first so the page can take it back.
                 originalContentContainer.Children.Remove(originalContent);
                 page.Content = originalContent;
