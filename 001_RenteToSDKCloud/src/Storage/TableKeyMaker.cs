@@ -50,7 +50,7 @@ namespace RenteTo.SDK.Cloud.Storage {
         /// A pipe is the default separator.
         /// </summary>
         public static string GetIdFromPartitionKeyAndRowKeyWithSeparator(string partitionKey, string rowKey) {
-            return GetIdFromPartitionKeyAndRowKeyWithSeparator(partitionKey, (Char)'|', rowKey);
+            return GetIdFromPartitionKeyAndRowKeyWithSeparator(partitionKey, '|', rowKey);
         }
         /// <summary>
         /// Returns the partionkey + the rowkeyid (so there will be a duplicate rowkeyid if 2 different partitionkeys are used).
@@ -85,13 +85,13 @@ namespace RenteTo.SDK.Cloud.Storage {
         /// Returns the partitionkey from an id that is composed of partitionkey + pipe + rowkey.
         /// </summary>
         public static string IdWithSeparatorToPartitionKey(string id) {
-            return IdWithSeparatorToPartitionKey(id, (Char)'|') ;
+            return IdWithSeparatorToPartitionKey(id, '|');
         }
         /// <summary>
         /// Returns the rowkey from an id that is composed of partitionkey + pipe + rowkey.
         /// </summary>
         public static string IdWithSeparatorToRowKey(string id) {
-            return IdWithSeparatorToRowKey(id, (char)'|');
+            return IdWithSeparatorToRowKey(id, '|');
         }
         /// <summary>
         /// Returns the partitionkey from an id that is composed of partitionkey + separator + rowkey.
