@@ -54,8 +54,7 @@ namespace RenteTo.SDK.Cloud.Repositories
         /// </summary>
         public virtual T GetById(T entity)
         {
-            var e = tableRepository.GetById(entity.PartitionKey, entity.RowKey);
-            return e;
+            return tableRepository.GetById(entity.PartitionKey, entity.RowKey);
         }
 
         public virtual T GetById(string id)

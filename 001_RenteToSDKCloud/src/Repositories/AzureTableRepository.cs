@@ -33,15 +33,8 @@ namespace RenteTo.SDK.Cloud.Repositories
         /// </summary>
         public void Insert(T entity)
         {
-            try
-            {
-                if (!AzureTableOperations.Insert(DataTable, entity))
-                    throw new Exception("Unable to insert item in the table " + tableName);
-            }
-            catch (Exception)
-            {
-                throw;
-            }
+            if (!AzureTableOperations.Insert(DataTable, entity))
+                throw new Exception("Unable to insert item in the table " + tableName);
         }
 
         /// <summary>
@@ -49,8 +42,7 @@ namespace RenteTo.SDK.Cloud.Repositories
         /// </summary>
         public void Delete(T entity)
         {
-            var b = AzureTableOperations.Delete<T>(DataTable, entity);
-            if (!b)
+            if (!AzureTableOperations.Delete<T>(DataTable, entity))
                 throw new Exception("Unable to delete item PK: " + entity.PartitionKey + " RK: " + entity.RowKey);
         }
 

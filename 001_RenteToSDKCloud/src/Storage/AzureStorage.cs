@@ -125,28 +125,24 @@ namespace RenteTo.SDK.Cloud.Storage
         /// </summary>
         public static DataServiceQuery<T> CreateQuery<T>(TableServiceContext context, string entitySetName)
         {
-            var a = context.CreateQuery<T>(entitySetName);
-            return a;
+            return context.CreateQuery<T>(entitySetName);
         }
 
         public static DataServiceQuery<T> CreateQuery<T>(CloudTableClient client, string entitySetName)
         {
             var context = GetTableContext(client);
-            var a = context.CreateQuery<T>(entitySetName);
-            return a;
+            return context.CreateQuery<T>(entitySetName);
         }
 
         public static DataServiceQuery<T> CreateQuery<T>(string entitySetName)
         {
             var context = TableClient.GetTableServiceContext();
-            var a = context.CreateQuery<T>(entitySetName);
-            return a;
+            return context.CreateQuery<T>(entitySetName);
         }
 
         public static TableQuery<T> CreateQuery<T>(CloudTable table) where T : class, ITableEntity, new()
         {
-            var a = table.CreateQuery<T>();
-            return a;
+            return table.CreateQuery<T>();
         }
         #endregion
     }

@@ -31,7 +31,7 @@ namespace RenteTo.SDK.Cloud.Storage
             try
             {
                 TableOperation operation = TableOperation.Insert(item);
-                var a = table.Execute(operation);
+                table.Execute(operation);
                 return true;
             }
             catch(Exception ex)
@@ -78,7 +78,7 @@ namespace RenteTo.SDK.Cloud.Storage
                 TableOperation deleteOperation = TableOperation.Delete(entity);
 
                 // Execute the operation.
-                var result = table.Execute(deleteOperation);
+                table.Execute(deleteOperation);
 
                 return true;
             }
@@ -108,12 +108,9 @@ namespace RenteTo.SDK.Cloud.Storage
                 if (context == null)
                     context = AzureStorage.GetTableContext();
 
-                var a = AzureStorage.CreateQuery<T>(context, table);
-
-
                 // SingleOrDefault returns null when nothing matches. A partition key plus a row
                 // key identifies at most one entity.
-                var item = a
+                var item = AzureStorage.CreateQuery<T>(context, table)
                             .Where(c => c.PartitionKey == partitionKey && c.RowKey == rowKey)
                             .SingleOrDefault();
                 if (item != null)
@@ -139,10 +136,7 @@ namespace RenteTo.SDK.Cloud.Storage
                 if (context == null)
                     context = AzureStorage.GetTableContext();
 
-                var a = AzureStorage.CreateQuery<T>(context, table);
-
-
-                var query = a
+                var query = AzureStorage.CreateQuery<T>(context, table)
                             .Where(c => c.PartitionKey == partitionKey);            
 
                 // Read as a table service query, which follows continuation tokens to the last page.
