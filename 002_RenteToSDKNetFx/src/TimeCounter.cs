@@ -26,8 +26,7 @@ namespace RenteTo.SDK.NetFx
         /// </summary>
         public static long GetRegressiveDateTicks(this DateTime date)
         {
-            DateTime first = DateTime.MaxValue;
-            return first.Ticks - date.Ticks;
+            return DateTime.MaxValue.Ticks - date.Ticks;
         }
     }
 }

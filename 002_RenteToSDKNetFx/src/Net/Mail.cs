@@ -23,13 +23,10 @@ namespace RenteTo.SDK.NetFx.Net
                 foreach (var d in to) message.To.Add(new MailAddress(d));
                 message.From = new MailAddress(from);
                 message.Subject = subject;
-                var plainTextView = body;
-                var htmlView = body;
-                message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(plainTextView, null, "text/plain"));
-                message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(htmlView, null, "text/html"));
+                message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(body, null, "text/plain"));
+                message.AlternateViews.Add(AlternateView.CreateAlternateViewFromString(body, null, "text/html"));
                 using var client = new SmtpClient(ConfigurationManager.AppSettings["SendgridHost"] ?? "smtp.sendgrid.net", Convert.ToInt32(ConfigurationManager.AppSettings["SendgridPort"] ?? "587"));
-                var credentials = new NetworkCredential(userName, password);
-                client.Credentials = credentials;
+                client.Credentials = new NetworkCredential(userName, password);
                 client.Send(message);
             }
             catch (Exception ex)

@@ -51,8 +51,7 @@ namespace RenteTo.SDK.NetFx.Data.Sync
             if (timeToFirstChange == null) timeToFirstChange = TimeSpan.FromMinutes(1);
 
             var timeline = new Timeline();
-            var dllv = new CircularLinkedList<T>(values);
-            var node = dllv.Head;
+            var node = new CircularLinkedList<T>(values).Head;
 
             // A first value that is not among values starts the rotation at the head.
             if (firstValue != null && values.Contains(firstValue))
