@@ -44,8 +44,8 @@ namespace RenteTo.SDK.Windows.Platform.Services
                 var root = resourceSets[0] as Newtonsoft.Json.Linq.JObject;
                 var resources = root["resources"] as Newtonsoft.Json.Linq.JArray;
 
-                var o = resources[0] as Newtonsoft.Json.Linq.JObject;
-                var httpAddress = o["address"] as Newtonsoft.Json.Linq.JObject;
+                var resource = resources[0] as Newtonsoft.Json.Linq.JObject;
+                var httpAddress = resource["address"] as Newtonsoft.Json.Linq.JObject;
 
                 // Timestamp is the local time this reply is parsed, not a time taken from the
                 // reply.
