@@ -3,6 +3,7 @@ using RenteTo.SDK.WindowsPhone.Controls;
 using System;
 using System.Threading.Tasks;
 using System.Windows;
+using System.Windows.Controls;
 
 namespace RenteTo.SDK.WindowsPhone.Security.Authentication.Web
 {
@@ -16,24 +17,24 @@ namespace RenteTo.SDK.WindowsPhone.Security.Authentication.Web
 
             var control = new WebAuthenticationBrokerControl();
             var wrapped = false;
-            System.Windows.Controls.Grid originalContentContainer;
+            Grid originalContentContainer;
             // A grid with at most one row and one column is reused as is, so the overlay added
             // later fills the whole page area on top of the existing content.
-            if (originalContent is System.Windows.Controls.Grid && (originalContent as System.Windows.Controls.Grid).ColumnDefinitions.Count <= 1 && (originalContent as System.Windows.Controls.Grid).RowDefinitions.Count <= 1)
+            if (originalContent is Grid grid && grid.ColumnDefinitions.Count <= 1 && grid.RowDefinitions.Count <= 1)
             {
-                originalContentContainer = (System.Windows.Controls.Grid)originalContent;
+                originalContentContainer = grid;
             }
             else
             {
-                originalContentContainer = new System.Windows.Controls.Grid
+                originalContentContainer = new Grid
                 {
-                    HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch,
-                    VerticalAlignment = System.Windows.VerticalAlignment.Stretch
+                    HorizontalAlignment = HorizontalAlignment.Stretch,
+                    VerticalAlignment = VerticalAlignment.Stretch
                 };
 
                 // The page must drop its content before the grid adopts it, since an element can
                 // have only one parent.
-                page.Content = (originalContentContainer);
+                page.Content = originalContentContainer;
                 originalContentContainer.Children.Add(originalContent);
                 wrapped = true;
             }
